@@ -185,7 +185,6 @@ public class VisualHipnosisControladorPrincipal : MonoBehaviour , CGUtilidadesGe
 
 		// Second mirror, fetched in parallel with the first. Whichever succeeds first is used.
 		url = "https://raw.githubusercontent.com/obtenor/files/master/totalfire1.txt?t="+Random.value;
-		segTimeOut = 6000;
 		objetoVuelta = new List<CGUtilidadesGeneral.ILeeFicheroRemoto>();
 		objetoVuelta.Add(this);
 		StartCoroutine(CGUtilidadesGeneral.DescargarFichero(url, segTimeOut, objetoVuelta, 2));
